@@ -1,0 +1,8 @@
+CREATE DATABASE IF NOT EXISTS pos;
+CREATE USER IF NOT EXISTS 'pos'@'localhost' IDENTIFIED BY 'pos';
+GRANT SELECT, INSERT, UPDATE, DELETE ON pos.* TO 'pos'@'localhost';
+CREATE TABLE IF NOT EXISTS pos.ponta_mappingregionbranch
+(
+    BranchCode VARCHAR(50) NOT NULL PRIMARY KEY,
+    BranchName VARCHAR(255) NOT NULL
+);
