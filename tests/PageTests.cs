@@ -71,6 +71,18 @@ public class PageTests
         return await response.Content.ReadAsStringAsync();
     }
 
+    Task<string> Add(string html, string code, string name)
+    {
+        return Post(html, "", "tbaddbranchcode", code, "tbaddbranchname", name, "btnadddata", "Add");
+    }
+
+    // Presses the link with the given text in the grid row that shows the code.
+    async Task<string> Press(string code, string text, params string[] fields)
+    {
+        string html = await client.GetStringAsync(Url);
+        return await Post(html, Link(Row(html, code), text), fields);
+    }
+
     [Fact]
     public async Task ListShowsTheTableRows()
     {
@@ -82,7 +94,7 @@ public class PageTests
     public async Task AddInsertsAndShowsTheRow()
     {
         Seed("T-ADD", null);
-        string html = await Post(await client.GetStringAsync(Url), "", "tbaddbranchcode", "T-ADD", "tbaddbranchname", "Added", "btnadddata", "Add");
+        string html = await Add(await client.GetStringAsync(Url), "T-ADD", "Added");
         Assert.Equal("Added", Name("T-ADD"));
         Assert.Contains("<td>Added</td>", Row(html, "T-ADD"));
     }
@@ -91,9 +103,9 @@ public class PageTests
     public async Task AddRefusesAnEmptyFieldAndAnExistingCode()
     {
         Seed("T-DUP", "First");
-        string html = await Post(await client.GetStringAsync(Url), "", "tbaddbranchcode", "T-DUP", "tbaddbranchname", "", "btnadddata", "Add");
+        string html = await Add(await client.GetStringAsync(Url), "T-DUP", "");
         Assert.Contains("alert('Please insert data.')", html);
-        html = await Post(html, "", "tbaddbranchcode", "T-DUP", "tbaddbranchname", "Second", "btnadddata", "Add");
+        html = await Add(html, "T-DUP", "Second");
         Assert.Contains("alert('Add data failed.')", html);
         Assert.Contains("value=\"Second\"", html);
         Assert.Equal("First", Name("T-DUP"));
@@ -103,8 +115,7 @@ public class PageTests
     public async Task EditThenUpdateWritesCodeAndNameOnTheOriginalCode()
     {
         Seed("T-EDIT", "Before");
-        string html = await client.GetStringAsync(Url);
-        html = await Post(html, Link(Row(html, "T-EDIT"), "Edit"));
+        string html = await Press("T-EDIT", "Edit");
         string row = Row(html, "T-EDIT");
         string[] boxes = Regex.Matches(row, "name=\"([^\"]+)\"").Select(m => m.Groups[1].Value).ToArray();
         html = await Post(html, Link(row, "Update"), boxes[0], "T-EDIT2", boxes[1], "After");
@@ -117,8 +128,7 @@ public class PageTests
     public async Task CancelLeavesEditModeWithoutWriting()
     {
         Seed("T-CANCEL", "Kept");
-        string html = await client.GetStringAsync(Url);
-        html = await Post(html, Link(Row(html, "T-CANCEL"), "Edit"));
+        string html = await Press("T-CANCEL", "Edit");
         string row = Row(html, "T-CANCEL");
         string box = Regex.Match(row, "name=\"([^\"]+)\"").Groups[1].Value;
         html = await Post(html, Link(row, "Cancel"), box, "Changed");
@@ -130,8 +140,7 @@ public class PageTests
     public async Task DeleteWithConfirmYesDeletesTheRow()
     {
         Seed("T-DELETE", "Deleted");
-        string html = await client.GetStringAsync(Url);
-        await Post(html, Link(Row(html, "T-DELETE"), "Delete"), "confirm_value", "Yes");
+        await Press("T-DELETE", "Delete", "confirm_value", "Yes");
         Assert.Null(Name("T-DELETE"));
     }
 
@@ -139,8 +148,7 @@ public class PageTests
     public async Task DeleteWithConfirmNoKeepsTheRow()
     {
         Seed("T-KEEP", "Kept");
-        string html = await client.GetStringAsync(Url);
-        html = await Post(html, Link(Row(html, "T-KEEP"), "Delete"), "confirm_value", "No");
+        string html = await Press("T-KEEP", "Delete", "confirm_value", "No");
         Assert.Contains("alert('You are canceled.')", html);
         Assert.Equal("Kept", Name("T-KEEP"));
     }
