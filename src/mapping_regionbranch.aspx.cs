@@ -46,13 +46,9 @@ public partial class Setting_mapping_regionbranch : System.Web.UI.Page
             // reuse this copy without querying the database.
             settingtable = objDB.List("SELECT * FROM ponta_mappingregionbranch", objCon);
 
-            // The cached copy and the grid are refreshed only when rows come back. With an empty
-            // result, the previous ViewState table stays in place.
-            if (settingtable.Rows.Count > 0)
-            {
-                ViewState["settingtable"] = settingtable;
-                BindGrid();
-            }
+            // The cached copy and the grid are refreshed on every query, so an empty result clears them.
+            ViewState["settingtable"] = settingtable;
+            BindGrid();
         }
         catch (Exception)
         {

@@ -139,9 +139,12 @@ public class PageTests
     [Fact]
     public async Task DeleteWithConfirmYesDeletesTheRow()
     {
+        // An empty code prefix clears the table, so the row deleted is the last one.
+        Seed("", null);
         Seed("T-DELETE", "Deleted");
-        await Press("T-DELETE", "Delete", "confirm_value", "Yes");
+        string html = await Press("T-DELETE", "Delete", "confirm_value", "Yes");
         Assert.Null(Name("T-DELETE"));
+        Assert.Equal("", Row(html, "T-DELETE"));
     }
 
     [Fact]
