@@ -91,7 +91,7 @@ public partial class Setting_mapping_regionbranch : System.Web.UI.Page
         Session["mapping_regionbranch_updatebranchcode"] = null;
 
         gv_setting.EditIndex = e.NewEditIndex;
-        string bankcode = gv_setting.Rows[e.NewEditIndex].Cells[0].Text;
+        string bankcode = HttpUtility.HtmlDecode(gv_setting.Rows[e.NewEditIndex].Cells[0].Text);
         Session["mapping_regionbranch_updatebranchcode"] = bankcode;
         BindGrid();
     }
@@ -178,7 +178,7 @@ public partial class Setting_mapping_regionbranch : System.Web.UI.Page
         {
             gv_setting.EditIndex = -1;
             // The key is read from the displayed row before the grid is rebound.
-            string branchcode = gv_setting.Rows[e.RowIndex].Cells[0].Text;
+            string branchcode = HttpUtility.HtmlDecode(gv_setting.Rows[e.RowIndex].Cells[0].Text);
 
             try
             {
