@@ -91,8 +91,8 @@ public partial class Setting_mapping_regionbranch : System.Web.UI.Page
         Session["mapping_regionbranch_updatebranchcode"] = null;
 
         gv_setting.EditIndex = e.NewEditIndex;
-        string bankcode = HttpUtility.HtmlDecode(gv_setting.Rows[e.NewEditIndex].Cells[0].Text);
-        Session["mapping_regionbranch_updatebranchcode"] = bankcode;
+        string branchcode = HttpUtility.HtmlDecode(gv_setting.Rows[e.NewEditIndex].Cells[0].Text);
+        Session["mapping_regionbranch_updatebranchcode"] = branchcode;
         BindGrid();
     }
     protected void OnAdd()
