@@ -105,8 +105,8 @@ public partial class Setting_mapping_regionbranch : System.Web.UI.Page
             if (tbaddbranchcode.Text.Length > 0 && tbaddbranchname.Text.Length > 0)
             {
                 objDB.sqlExecute("INSERT INTO ponta_mappingregionbranch (BranchCode, BranchName) VALUES ('"
-                                    + MySqlHelper.EscapeString(tbaddbranchcode.Text.ToString()) + "','"
-                                    + MySqlHelper.EscapeString(tbaddbranchname.Text.ToString())
+                                    + MySqlHelper.EscapeString(tbaddbranchcode.Text) + "','"
+                                    + MySqlHelper.EscapeString(tbaddbranchname.Text)
                                     + "');", objCon);
                   
                 // The inputs are cleared only after a successful insert, so a failed insert leaves
